@@ -1,0 +1,18 @@
+// Stand-in for the engine's UI, not the engine: see UnityEngine.cs.
+namespace UnityEngine.UI;
+
+public class Text : Component
+{
+    public string text;
+    public Color color = Color.black;
+}
+
+public class Image : Component
+{
+    public Sprite sprite;
+}
+
+public class Button : Component
+{
+    public Image image => GetComponent<Image>();
+}
