@@ -58,6 +58,11 @@ public class Player : MonoBehaviour
                
             }
         }
+        // Keeps score from going below 0 after a 5-point branch penalty.
+        if (score <= 0)
+        {
+            score = 0;
+        }
         if (Time.timeScale == 1)
         {
             score_text.text = score.ToString();
@@ -66,11 +71,6 @@ public class Player : MonoBehaviour
         else if (Time.timeScale == 0)
         {
             score_text.text = " ";
-        }
-        // Keeps score from going below 0 after a 5-point branch penalty.
-        if (score <= 0)
-        {
-            score = 0;
         }
         // Leaving the band from y -7 to 7 reloads scene 0, which restarts the round.
         if (gameObject.transform.position.y <= -7)
@@ -109,6 +109,7 @@ public class Player : MonoBehaviour
             {
                 PlayerPrefs.SetInt(highScoreKey, score);
                 PlayerPrefs.Save();
+                highScore = score;
             }
             bird_sound.clip = bird_sou[0];
             bird_sound.Play();

@@ -1,4 +1,4 @@
-// Stand-in for the engine's UI, not the engine: see UnityEngine.cs.
+// Stand-in for the engine's UI, not the engine.
 namespace UnityEngine.UI;
 
 public class Text : Component

@@ -1,32 +1,33 @@
-// A plain stand-in for the Unity engine, not the engine: only the members that src/ and the start call, and
-// Engine.Frame, a frame loop that plays the engine's part. Nothing is drawn or heard; the start names contacts.
+// A plain stand-in for the Unity engine, not the engine: the members that src/ and the start call, and a frame
+// loop, Engine.Frame. It draws nothing, plays nothing and finds no contacts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine;
 
 public record struct Vector2(float x, float y)
 {
-    public static Vector2 operator *(Vector2 vector, float factor) => new Vector2(vector.x * factor, vector.y * factor);
-    public static implicit operator Vector2(Vector3 vector) => new Vector2(vector.x, vector.y);
+    public static Vector2 operator *(Vector2 vector, float factor) => new(vector.x * factor, vector.y * factor);
+    public static implicit operator Vector2(Vector3 vector) => new(vector.x, vector.y);
 }
 
 public record struct Vector3(float x, float y, float z)
 {
-    public static Vector3 zero => new Vector3();
-    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 zero => new();
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
 }
 
 public record struct Color(float r, float g, float b, float a)
 {
-    public static Color red => new Color(1, 0, 0, 1);
-    public static Color white => new Color(1, 1, 1, 1);
-    public static Color black => new Color(0, 0, 0, 1);
+    public static Color red => new(1, 0, 0, 1);
+    public static Color white => new(1, 1, 1, 1);
+    public static Color black => new(0, 0, 0, 1);
 }
 
 public static class Mathf
@@ -41,23 +42,17 @@ public static class Time
 
 public static class Random
 {
-    static System.Random generator = new();
-    public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)generator.NextDouble() * (maxInclusive - minInclusive);
-    public static int Range(int minInclusive, int maxExclusive) => generator.Next(minInclusive, maxExclusive);
+    public static float Range(float minInclusive, float maxInclusive) => minInclusive + System.Random.Shared.NextSingle() * (maxInclusive - minInclusive);
+    public static int Range(int minInclusive, int maxExclusive) => System.Random.Shared.Next(minInclusive, maxExclusive);
 }
 
-public class Object
+public record Sprite(string name);
+
+public record AudioClip(string name);
+
+public class GameObject
 {
-    public string name;
-}
-
-public class Sprite : Object { }
-
-public class AudioClip : Object { }
-
-public class GameObject : Object
-{
-    public string tag;
+    public string name, tag;
     public bool activeSelf = true;
     public List<Component> components = new();
     public Transform transform;
@@ -105,7 +100,6 @@ public class Transform : Component
 
 public class MonoBehaviour : Component
 {
-    internal bool started;
     public void StartCoroutine(IEnumerator routine) => Engine.Resume(routine);
 }
 
@@ -113,8 +107,7 @@ public class Rigidbody2D : Component
 {
     public Vector2 velocity;
     public float gravityScale = 1;
-    // The force acts for one physics step on a mass of 1.
-    public void AddForce(Vector2 force) => velocity = new Vector2(velocity.x + force.x * Engine.frameTime, velocity.y + force.y * Engine.frameTime);
+    public void AddForce(Vector2 force) => velocity = new(velocity.x + force.x * Engine.frameTime, velocity.y + force.y * Engine.frameTime);
 }
 
 public class Collider2D : Component { }
@@ -145,23 +138,20 @@ public static class Input
 
 public static class PlayerPrefs
 {
-    static string file = "PlayerPrefs.txt";
+    static string file;
     static Dictionary<string, int> values;
 
-    // The file that Save writes; its values are read on first use after the path is set.
+    // Setting the path reads the values that file holds.
     public static string path
     {
         get => file;
-        set => (file, values) = (value, null);
+        set => values = File.Exists(file = value) ? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(value)) : new();
     }
 
-    static Dictionary<string, int> Values => values ??= File.Exists(file)
-        ? File.ReadLines(file).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]))
-        : new();
-
-    public static int GetInt(string key, int defaultValue) => Values.GetValueOrDefault(key, defaultValue);
-    public static void SetInt(string key, int value) => Values[key] = value;
-    public static void Save() => File.WriteAllLines(file, Values.Select(pair => $"{pair.Key}={pair.Value}"));
+    static PlayerPrefs() => path = "PlayerPrefs.json";
+    public static int GetInt(string key, int defaultValue) => values.GetValueOrDefault(key, defaultValue);
+    public static void SetInt(string key, int value) => values[key] = value;
+    public static void Save() => File.WriteAllText(file, JsonSerializer.Serialize(values));
 }
 
 public record WaitForSeconds(float seconds);
@@ -172,6 +162,8 @@ public static class Engine
     public const float frameTime = 0.02f;
     public static List<GameObject> objects = new();
     public static List<(GameObject, GameObject)> contacts = new();
+    // The code that builds each scene, registered by the start.
+    public static Dictionary<int, Action> scenes = new();
     internal static int? scene;
     static List<(IEnumerator routine, float resume)> routines = new();
 
@@ -183,57 +175,49 @@ public static class Engine
         }
     }
 
-    static IEnumerable<MonoBehaviour> Behaviours(params GameObject[] owners) => owners.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-
-    static void Call(IEnumerable<MonoBehaviour> behaviours, string method, params object[] arguments)
+    static void Call(string method, IEnumerable<GameObject> owners, params object[] arguments)
     {
-        foreach (var behaviour in behaviours)
+        foreach (var behaviour in owners.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()))
         {
             behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(behaviour, arguments);
         }
     }
 
-    // Builds the scene that LoadScene asked for, then starts each active behaviour that has not started.
-    static void Begin()
+    // Builds the scene that LoadScene asked for.
+    static void Load()
     {
         if (scene is int index)
         {
             objects.Clear();
             routines.Clear();
             scene = null;
-            SceneManagement.SceneManager.scenes[index]();
+            scenes[index]();
+            Call("Start", objects);
         }
-        var fresh = Behaviours(objects.ToArray()).Where(b => !b.started).ToList();
-        fresh.ForEach(b => b.started = true);
-        Call(fresh, "Start");
     }
 
     public static void Frame()
     {
-        Begin();
-        if (Time.timeScale > 0)
+        Load();
+        var step = frameTime * Time.timeScale;
+        Time.time += step;
+        foreach (var body in objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Rigidbody2D>()))
         {
-            var step = frameTime * Time.timeScale;
-            Time.time += step;
-            foreach (var body in objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Rigidbody2D>()))
-            {
-                body.velocity.y -= 9.81f * body.gravityScale * step;
-                body.transform.position += new Vector3(body.velocity.x * step, body.velocity.y * step, 0);
-            }
-            foreach (var (first, second) in contacts.Where(c => c.Item1.activeSelf && c.Item2.activeSelf))
-            {
-                Call(Behaviours(first), "OnTriggerEnter2D", second.GetComponent<Collider2D>());
-                Call(Behaviours(second), "OnTriggerEnter2D", first.GetComponent<Collider2D>());
-            }
+            body.velocity.y -= 9.81f * body.gravityScale * step;
+            body.transform.position += new Vector3(body.velocity.x * step, body.velocity.y * step, 0);
+        }
+        // Frozen physics meets nothing.
+        foreach (var (first, second) in step > 0 ? contacts : new())
+        {
+            Call("OnTriggerEnter2D", new[] { first }, second.GetComponent<Collider2D>());
+            Call("OnTriggerEnter2D", new[] { second }, first.GetComponent<Collider2D>());
         }
         contacts.Clear();
-        Call(Behaviours(objects.ToArray()), "Update");
-        foreach (var routine in routines.Where(r => r.resume <= Time.time).ToList())
-        {
-            routines.Remove(routine);
-            Resume(routine.routine);
-        }
+        Call("Update", objects);
+        var due = routines.FindAll(r => r.resume <= Time.time);
+        routines.RemoveAll(due.Contains);
+        due.ForEach(r => Resume(r.routine));
         Input.touches.Clear();
-        Begin();
+        Load();
     }
 }
