@@ -54,7 +54,7 @@ public static class Program
         SpriteRenderer renderer => $" {renderer.sprite.name} {renderer.color}",
         Text text => $" \"{text.text}\" {text.color}",
         Image image => $" {image.sprite.name}",
-        AudioSource source => $" {source.playing?.name} {source.volume}",
+        AudioSource source => $" {source.playing?.name ?? "silent"} {source.volume}",
         _ => ""
     };
 
@@ -74,7 +74,7 @@ public static class Program
         return made;
     }
 
-    // Scene 0: art and sounds are blank placeholders with names.
+    // Scene 0; art and sounds are named blank placeholders.
     static void BuildScene()
     {
         Make("Main Camera").AddComponent<Exampleclass>();

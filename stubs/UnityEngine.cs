@@ -1,5 +1,5 @@
 // A plain stand-in for the Unity engine, not the engine: the members that src/ and the start call, and a frame
-// loop, Engine.Frame. It draws nothing, plays nothing and finds no contacts.
+// loop, Engine.Frame. Nothing is drawn or heard, and no contact found.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -156,7 +156,7 @@ public static class PlayerPrefs
 
 public record WaitForSeconds(float seconds);
 
-// The engine's part: each Frame is 0.02 s of game time, scaled by Time.timeScale.
+// The engine's part: a Frame is 0.02 s of game time, times Time.timeScale.
 public static class Engine
 {
     public const float frameTime = 0.02f;

@@ -13,7 +13,7 @@ public class GameTests
 
     public GameTests()
     {
-        PlayerPrefs.path = Path.GetRandomFileName();
+        PlayerPrefs.path = Directory.CreateTempSubdirectory() + "/prefs";
         Program.Load();
     }
 
@@ -43,7 +43,7 @@ public class GameTests
         Assert.Equal(3.2f, Bird.rb.velocity.y, 3);
         Input.touches.Add(new Touch(TouchPhase.Began));
         Engine.Frame();
-        Assert.True(Bird.rb.velocity.y < 3.2f);
+        Assert.True(Bird.rb.velocity.y < 3.1f);
     }
 
     [Fact]
