@@ -25,7 +25,7 @@ public static class Program
         Engine.Frame();
     }
 
-    // Runs the action and a frame; false if the line is unknown.
+    // Runs the action and a frame; false for an unknown line.
     public static bool Act(string line)
     {
         var player = GameObject.Find("bird").GetComponent<Player>();
@@ -37,7 +37,7 @@ public static class Program
             case "sound": player.sound_icons(); break;
             case "tap": Input.touches.Add(new Touch(TouchPhase.Ended)); break;
             case "hit" when GameObject.Find(argument) is GameObject other: Engine.contacts.Add((player.gameObject, other)); break;
-            case "wait" when float.TryParse(argument, CultureInfo.InvariantCulture, out var seconds):
+            case "wait" when float.TryParse(argument, CultureInfo.InvariantCulture, out var seconds) && seconds >= 0:
                 Enumerable.Range(0, (int)Math.Round(seconds / Engine.frameTime)).ToList().ForEach(frame => Engine.Frame());
                 break;
             default: return false;

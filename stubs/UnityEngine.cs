@@ -162,7 +162,7 @@ public static class Engine
     public const float frameTime = 0.02f;
     public static List<GameObject> objects = new();
     public static List<(GameObject, GameObject)> contacts = new();
-    // The code that builds each scene, registered by the start.
+    // What builds each scene, registered by the start.
     public static Dictionary<int, Action> scenes = new();
     internal static int? scene;
     static List<(IEnumerator routine, float resume)> routines = new();
