@@ -85,8 +85,11 @@ public class Player : MonoBehaviour
         }
         if(Exampleclass.shake==true)
         {
-            bird_sound.clip = bird_sou[1];
-            bird_sound.Play();
+            if (bird_sound.clip != bird_sou[1])
+            {
+                bird_sound.clip = bird_sou[1];
+                bird_sound.Play();
+            }
             gameObject.GetComponent<SpriteRenderer>().color = Color.red;
             score_text.color = Color.red;
         }else if (Exampleclass.shake == false)

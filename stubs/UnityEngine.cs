@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, not the engine: the members that src/ and the start call, and a frame
-// loop, Engine.Frame. Nothing is drawn or heard, and no contact found.
+// A plain stand-in for the Unity engine, not the engine: the members that src/ and the start call, and a frame loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -141,7 +140,6 @@ public static class PlayerPrefs
     static string file;
     static Dictionary<string, int> values;
 
-    // Setting the path reads the values that file holds.
     public static string path
     {
         get => file;
@@ -183,7 +181,6 @@ public static class Engine
         }
     }
 
-    // Builds the scene that LoadScene asked for.
     static void Load()
     {
         if (scene is int index)

@@ -72,7 +72,9 @@ public class GameTests
         Run("start", "hit branch 2", "wait 0.4");
         Assert.Equal(Mathf.PingPong(Time.time * 15, 2.5f), At("Main Camera").position.x, 3);
         Assert.Equal((Color.red, Color.red, Bird.bird_sou[1]), (Renderer("bird").color, Bird.score_text.color, Bird.bird_sound.playing));
+        Bird.bird_sound.playing = null;
         Run("wait 0.2");
+        Assert.Null(Bird.bird_sound.playing);
         Assert.Equal(Mathf.PingPong(Time.time * 1.2f, 2.5f), At("Main Camera").position.x, 3);
         Assert.Equal((Color.white, Color.black), (Renderer("bird").color, Bird.score_text.color));
     }
