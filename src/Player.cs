@@ -131,7 +131,7 @@ public class Player : MonoBehaviour
     public void start_play()
     {
         Time.timeScale = 1;
-        canv.gameObject.SetActive(false);
+        canv.SetActive(false);
     }
     public void sound_icons()
     {
@@ -156,7 +156,7 @@ public class Player : MonoBehaviour
     {
         // A timeScale of 0 stops physics and jump input, and the start canvas shows again.
         Time.timeScale = 0;
-        canv.gameObject.SetActive(true);
+        canv.SetActive(true);
     }
 
 }

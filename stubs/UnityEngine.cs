@@ -55,7 +55,6 @@ public class GameObject
     public bool activeSelf = true;
     public List<Component> components = new();
     public Transform transform;
-    public GameObject gameObject => this;
 
     public GameObject(string name)
     {
