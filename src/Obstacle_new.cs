@@ -8,8 +8,6 @@ public class Obstacle_new : MonoBehaviour
 
     public Sprite[] branches;
 
-    int i, j;
-     
     void Start()
     {
         rb_one = GetComponent<Rigidbody2D>();
@@ -26,10 +24,8 @@ public class Obstacle_new : MonoBehaviour
             gameObject.transform.position = new Vector3(12, Random.Range(-4.5f, 4.5f), gameObject.transform.position.z);
             // The integer Random.Range excludes its maximum, giving indexes 0 to 13, so branches
             // needs at least 14 entries.
-            i = Random.Range(0, 14);
-            j = Random.Range(0, 14);
-            gameObject.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().sprite=branches[i];
-            gameObject.transform.GetChild(1).gameObject.GetComponent<SpriteRenderer>().sprite=branches[j];
+            gameObject.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().sprite=branches[Random.Range(0, 14)];
+            gameObject.transform.GetChild(1).gameObject.GetComponent<SpriteRenderer>().sprite=branches[Random.Range(0, 14)];
       }
     }
 }
