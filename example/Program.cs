@@ -77,7 +77,7 @@ public static class Program
     // Scene 0; art and sounds are named blank placeholders.
     static void BuildScene()
     {
-        Make("Main Camera").AddComponent<Exampleclass>();
+        Make("Main Camera").AddComponent<CameraShake>();
         var bird = Make("bird", 0, 0, "Player", null, new Sprite("bird"));
         bird.AddComponent<Rigidbody2D>();
         var player = bird.AddComponent<Player>();

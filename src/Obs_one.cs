@@ -16,12 +16,12 @@ public class Obs_one : MonoBehaviour
         if ((other.gameObject.tag == "Player") && (gameObject.GetComponent<SpriteRenderer>().sprite.name == "an2"))
         {
             Player.score -= 5;
-            Exampleclass.shake = true;
+            CameraShake.shake = true;
         }
         else 
         {
             Player.score += 1;
-            Exampleclass.shake = false;
+            CameraShake.shake = false;
         }
     }
 }

@@ -83,7 +83,7 @@ public class Player : MonoBehaviour
             SceneManager.LoadScene(0);
 
         }
-        if(Exampleclass.shake==true)
+        if(CameraShake.shake==true)
         {
             if (bird_sound.clip != bird_sou[1])
             {
@@ -92,7 +92,7 @@ public class Player : MonoBehaviour
             }
             gameObject.GetComponent<SpriteRenderer>().color = Color.red;
             score_text.color = Color.red;
-        }else if (Exampleclass.shake == false)
+        }else if (CameraShake.shake == false)
         {
             gameObject.GetComponent<SpriteRenderer>().color = Color.white;
             score_text.color = Color.black;

@@ -52,14 +52,14 @@ public class GameTests
         Run("start");
         foreach (var name in new[] { "branch 1", "branch 2", "branch 3", "branch 4" })
         {
-            (Player.score, Exampleclass.shake) = (7, true);
+            (Player.score, CameraShake.shake) = (7, true);
             Renderer(name).sprite = new Sprite("an9");
             Run("hit " + name);
-            Assert.False(Exampleclass.shake);
+            Assert.False(CameraShake.shake);
             Renderer(name).sprite = new Sprite("an2");
             Engine.contacts.Add((GameObject.Find("coin 1"), GameObject.Find(name)));
             Run("hit " + name);
-            Assert.Equal((4, true), (Player.score, Exampleclass.shake));
+            Assert.Equal((4, true), (Player.score, CameraShake.shake));
         }
         Player.score = 2;
         Run("hit branch 4");

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class Exampleclass : MonoBehaviour
+public class CameraShake : MonoBehaviour
 {
     public static bool shake=false;
     
@@ -22,7 +22,7 @@ public class Exampleclass : MonoBehaviour
             transform.position = new Vector3(Mathf.PingPong(Time.time * 15, 2.5f), transform.position.y, transform.position.z);
             // The coroutine clears shake after 0.5 s. A new one starts on every frame while shake
             // is true.
-            StartCoroutine(Example());
+            StartCoroutine(EndShake());
 
         }
         else if (shake == false)
@@ -33,7 +33,7 @@ public class Exampleclass : MonoBehaviour
         }
     }
 
-    IEnumerator Example()
+    IEnumerator EndShake()
     {
         yield return new WaitForSeconds(.5f);
         shake = false;
