@@ -12,7 +12,7 @@ public class Player : MonoBehaviour
 
     public Sprite[] sound_sprite;
 
-    int i;
+    int soundToggles;
 
     public Rigidbody2D rb;
 
@@ -32,8 +32,8 @@ public class Player : MonoBehaviour
     
     void Start()
     {
-        // i starts even. The first sound_icons call makes it odd, which mutes the sound.
-        i=2;
+        // soundToggles starts even. The first sound_icons call makes it odd, which mutes the sound.
+        soundToggles=2;
         // The game stays frozen until start_play sets timeScale to 1.
         Time.timeScale = 0;        
         // Falls back to 0 when no high score has been saved yet.
@@ -136,9 +136,9 @@ public class Player : MonoBehaviour
     public void sound_icons()
     {
 
-        i = i + 1;
+        soundToggles = soundToggles + 1;
         // An even count means sound on at 0.7 music volume, and an odd count means muted.
-        if(i%2==0)
+        if(soundToggles%2==0)
         {
             sound_icon.image.sprite = sound_sprite[0];
             bg.volume = 0.7f;
